@@ -1,0 +1,7 @@
+namespace DentedPixel {
+        /// <summary>
+        /// An empty class with no members or state.
+        /// </summary>
+        public class LeanDummy {
+    }
+}
