@@ -79,8 +79,8 @@ public class SoundHandler : MonoBehaviour
                     _audioSource.PlayOneShot(Clip_BallSoftHit);
                 break;
 
-            case CollisionHandler.ColliderType.Ground:
-            case CollisionHandler.ColliderType.Obstacles:
+            case CollisionHandler.ColliderType.Basket:
+            case CollisionHandler.ColliderType.Backboard:
                 if (_isSoundOn)
                     _audioSource.PlayOneShot(Clip_BallHardHit);
                 break;
