@@ -18,8 +18,6 @@ namespace Cinemachine
     {
         private readonly List<CinemachineComponentBase> _components = new List<CinemachineComponentBase>();
 
-        public Transform Follow;
-
         public T AddCinemachineComponent<T>() where T : CinemachineComponentBase, new()
         {
             var component = new T();

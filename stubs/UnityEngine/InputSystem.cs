@@ -8,20 +8,11 @@ namespace UnityEngine.InputSystem
 {
     public class InputAction
     {
-        public struct CallbackContext
-        {
-            public InputAction action { get; internal set; }
-        }
+        public struct CallbackContext { }
 
         private Vector2 _value;
 
-        public string name { get; }
         public event Action<CallbackContext> started;
-
-        public InputAction(string name)
-        {
-            this.name = name;
-        }
 
         public T ReadValue<T>() where T : struct => (T)(object)_value;
 
@@ -29,7 +20,7 @@ namespace UnityEngine.InputSystem
         public void Press(Vector2 position)
         {
             _value = position;
-            started?.Invoke(new CallbackContext { action = this });
+            started?.Invoke(new CallbackContext());
         }
 
         /// <summary>Host hook: the finger moves.</summary>
@@ -45,7 +36,7 @@ namespace UnityEngine.InputSystem
 
         /// <summary>The action of that name, made the first time it is asked for.</summary>
         public InputAction this[string actionName] =>
-            _actions.TryGetValue(actionName, out var action) ? action : _actions[actionName] = new InputAction(actionName);
+            _actions.TryGetValue(actionName, out var action) ? action : _actions[actionName] = new InputAction();
     }
 
     public class PlayerInput : Behaviour

@@ -53,7 +53,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public static class Physics
@@ -123,8 +122,8 @@ namespace UnityEngine
             else
             {
                 string message = touching ? "OnCollisionEnter" : "OnCollisionExit";
-                box.gameObject.SendMessage(message, new Collision { gameObject = sphere.gameObject, collider = sphere });
-                sphere.gameObject.SendMessage(message, new Collision { gameObject = box.gameObject, collider = box });
+                box.gameObject.SendMessage(message, new Collision { gameObject = sphere.gameObject });
+                sphere.gameObject.SendMessage(message, new Collision { gameObject = box.gameObject });
             }
         }
 
