@@ -170,7 +170,7 @@ namespace UnityEngine
         }
 
         /// <summary>Finds the method by name, private ones and overrides too, as Unity does.</summary>
-        internal bool Invoke(string methodName, object argument = null)
+        internal void Invoke(string methodName, object argument = null)
         {
             var key = (GetType(), methodName + (argument == null ? "" : "/" + argument.GetType().Name));
             if (!methods.TryGetValue(key, out var method))
@@ -182,7 +182,7 @@ namespace UnityEngine
                 methods[key] = method;
             }
             if (method == null)
-                return false;
+                return;
             try
             {
                 var result = method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { argument });
@@ -194,7 +194,6 @@ namespace UnityEngine
                 // As in Unity, an exception in a script is logged and the frame goes on.
                 Debug.LogError(e.InnerException);
             }
-            return true;
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
