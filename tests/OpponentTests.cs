@@ -8,8 +8,17 @@ public class OpponentTests
     public void TheAIShootsOnItsOwnAfterAWait()
     {
         var game = Play.Match("VersusAI");
-        var profile = Play.Find<AI_Swipe>().AI_Behaviour;
+        var spot = Play.Element("Character1").transform.position;
         Assert.False(Play.Shown("Ball1"));
+
+        // The first wait starts with the scene, before the transition ends; the next one when the
+        // AI's shot ends, within the last step of WaitShotEnd.
+        for (int i = 0; i < 60 && !Play.Shown("Ball1"); i++)
+            game.Wait(0.1f);
+        game.WaitShotEnd(1);
+        Assert.NotEqual(spot, Play.Element("Character1").transform.position);
+        // The profile of the next wait, which the score gap may have changed.
+        var profile = Play.Find<AI_Swipe>().AI_Behaviour;
 
         float waited = 0;
         while (!Play.Shown("Ball1") && waited < 6)
@@ -19,8 +28,6 @@ public class OpponentTests
         }
 
         Assert.InRange(waited, profile.RangeWaitingTimeBeforeShootInSeconds.x - 0.2f, profile.RangeWaitingTimeBeforeShootInSeconds.y + 0.6f);
-        game.WaitShotEnd(1);
-        Assert.NotEqual(Play.Element("Character1").transform.position, Play.Element("Character0").transform.position);
     }
 
     [Fact]

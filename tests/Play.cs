@@ -34,11 +34,23 @@ public static class Play
     public static int Points(int id) => int.Parse(Text("Points" + id));
 
     /// <summary>Swipes at a mark of the swipe bar, then waits until the ball is back in hand.</summary>
-    public static string SwipeAt(this Game game, string mark, float offset = 0)
+    public static string SwipeAt(this Game game, string mark)
     {
-        string screen = game.Execute("swipe " + Mathf.RoundToInt((Value(mark) + offset) * 1000 * UI_Scaler.ScreenScaleFactor));
+        string screen = game.Execute("swipe " + Mathf.RoundToInt(Value(mark) * 1000 * UI_Scaler.ScreenScaleFactor));
         game.WaitShotEnd();
         return screen;
+    }
+
+    /// <summary>
+    /// A sure miss, whatever the random draws: sends the ball, as ShootBall does, at the ground
+    /// halfway between the shooter and the hoop, then waits until it is back in hand.
+    /// </summary>
+    public static void Miss(this Game game, int id = 0)
+    {
+        var ball = Element("Ball" + id);
+        ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        ball.GetComponent<Ball>().AddForceToBall(Element("Character" + id).transform.position * 0.5f);
+        game.WaitShotEnd(id);
     }
 
     public static void WaitShotEnd(this Game game, int id = 0)

@@ -10,6 +10,9 @@ public class ShootingTests
     public void StartingAMatchPlacesThePlayerShowsTheMarksAndStartsTheTimer()
     {
         var game = Play.Start();
+        // Another length than GameTimer's default, so the timer shows it only once the transition
+        // has ended.
+        ((GameParameters)Play.Field(game, "_gameParameters")).TimeMatchInSeconds = 45;
         var screen = game.Execute("click SinglePlayer");
 
         Assert.Contains("SceneTransition", screen);
@@ -18,9 +21,9 @@ public class ShootingTests
         Assert.True(spot.x < 0);
         Assert.InRange(Play.Value("PerfectMark"), 0.5f, 0.8f);
         Assert.True(Play.Value("BackboardMark") > Play.Value("PerfectMark"));
-        Assert.Equal("60", Play.Text("Time"));
+        Assert.Equal("45", Play.Text("Time"));
         game.Wait(2);
-        Assert.Equal("58", Play.Text("Time"));
+        Assert.Equal("43", Play.Text("Time"));
     }
 
     [Fact]
@@ -62,13 +65,14 @@ public class ShootingTests
     }
 
     [Fact]
-    public void AWeakSwipeMissesAndTheNextShotBegins()
+    public void AMissedShotEndsAndTheNextShotBegins()
     {
         var game = Play.Match("SinglePlayer");
         var spot = Play.Element("Character0").transform.position;
 
+        // The swipe throws the ball and locks the input; Miss sends it where it cannot score.
         game.Execute("swipe 100");
-        game.WaitShotEnd();
+        game.Miss();
 
         var next = Play.Element("Character0").transform.position;
         Assert.True(Vector3.Distance(spot, next) >= 1.5f);
@@ -87,7 +91,7 @@ public class ShootingTests
         int WaitForBonus()
         {
             while (!Play.Shown("Bonus"))
-                game.SwipeAt("PerfectMark", -0.3f);
+                game.Miss();
             return int.Parse(Play.Text("Bonus").TrimStart('+'));
         }
 
@@ -128,7 +132,7 @@ public class ShootingTests
         game.SwipeAt("PerfectMark");
         game.SwipeAt("PerfectMark");
 
-        game.SwipeAt("PerfectMark", -0.3f);
+        game.Miss();
 
         Assert.False(Play.Shown("FireballBar"));
         game.SwipeAt("PerfectMark");
