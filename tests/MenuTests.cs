@@ -5,12 +5,10 @@ using Xunit;
 
 public class MenuTests
 {
-    private static string NewPrefs() => System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".prefs");
-
     [Fact]
     public void TheMatchEndsIntoTheResultAndTheHighscoreIsKeptAcrossRestarts()
     {
-        string prefs = NewPrefs();
+        string prefs = Play.NewPrefs();
         var game = Play.Match("SinglePlayer", prefs);
         game.SwipeAt("PerfectMark");
         game.Wait(60);
@@ -109,7 +107,7 @@ public class MenuTests
     [Fact]
     public void OptionsAreSavedAppliedAndReset()
     {
-        string prefs = NewPrefs();
+        string prefs = Play.NewPrefs();
         var game = Play.Start(prefs);
         game.Execute("click Options");
         game.Execute("click Music");

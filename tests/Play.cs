@@ -11,8 +11,10 @@ using Object = UnityEngine.Object;
 /// <summary>Drives the example's game through its own commands and reads what the screen shows.</summary>
 public static class Play
 {
-    public static Game Start(string prefsPath = null) =>
-        new Game(prefsPath ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs"));
+    /// <summary>A PlayerPrefs file of its own, so no test sees another's settings or highscore.</summary>
+    public static string NewPrefs() => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+    public static Game Start(string prefsPath = null) => new Game(prefsPath ?? NewPrefs());
 
     public static Game Match(string scene, string prefsPath = null)
     {
