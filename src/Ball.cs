@@ -61,7 +61,7 @@ public class Ball : MonoBehaviour
         // Velocity in the launch frame, rising by sin and going forward by cos, then turned about
         // Y to face the target.
         Vector3 localVelocity = new Vector3(0f, initialVelocity * Mathf.Sin(ShotAngleInRadian), initialVelocity * Mathf.Cos(ShotAngleInRadian));
-        float angle = Vector3.Angle(Vector3.forward, targetPosition - ballPosition);
+        float angle = Vector3.SignedAngle(Vector3.forward, targetPosition - ballPosition, Vector3.up);
         Vector3 globalVelocity = Quaternion.AngleAxis(angle, Vector3.up) * localVelocity;
 
         _rigidbody.useGravity = true;

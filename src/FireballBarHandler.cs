@@ -12,6 +12,7 @@ public class FireballBarHandler : MonoBehaviour
     /// </summary>
     Dictionary<int, bool> _isFireballStateActive = new Dictionary<int, bool>();
     Dictionary<int, float> _fireballBarPoints = new Dictionary<int, float>();
+    Dictionary<int, Coroutine> _endFireballStateCoroutines = new Dictionary<int, Coroutine>();
 
     //=======EVENTS=======
 
@@ -95,7 +96,10 @@ public class FireballBarHandler : MonoBehaviour
             {
                 _isFireballStateActive[idPlayer] = true;
 
-                StartCoroutine(Coroutine_EndFireballState(idPlayer));
+                // A timer left from an activation that a miss ended early must not cut this one short.
+                if (_endFireballStateCoroutines.TryGetValue(idPlayer, out Coroutine endFireballState))
+                    StopCoroutine(endFireballState);
+                _endFireballStateCoroutines[idPlayer] = StartCoroutine(Coroutine_EndFireballState(idPlayer));
 
                 if (!object.ReferenceEquals(onFireballStateChange, null))
                 {

@@ -126,8 +126,8 @@ public class PlayerController : MonoBehaviour
             {
                 _error = 0;
                 // A backboard hit swaps the target for a point on the board at the shooter's
-                // depth; this reads Character without the _hasCharacter guard used elsewhere.
-                _targetPosition = _gameParametersInstance.GetBackboardTargetPosition(Character.GetPositionZ());
+                // depth; without a character it stays at the board's own point.
+                _targetPosition = _gameParametersInstance.GetBackboardTargetPosition(_hasCharacter ? Character.GetPositionZ() : 0f);
 
                 if (_hasBall)
                     Ball.SetIsBackboardShot(true);

@@ -65,9 +65,9 @@ public class ShotPositionManager : MonoBehaviour
         }
 
         float distance = Vector3.Distance(_gameParametersInstance.GetBasketTargetPosition(), newShotPosition);
-        // Scales linearly from 0 at the basket up to the range width at max distance; the range
-        // minimum is not added as an offset.
-        float perfectShotSwipeValue =
+        // Scales linearly from the range minimum at the basket up to the range maximum at max
+        // distance.
+        float perfectShotSwipeValue = _gameParametersInstance.GetRangePerfectShotSwipeValue().x +
             distance * (_gameParametersInstance.GetRangePerfectShotSwipeValue().y -_gameParametersInstance.GetRangePerfectShotSwipeValue().x) / _maxDistancePosition;
         // The backboard value sits above the perfect one by multiplier / perfect, so near shots
         // get a wider gap; a zero distance divides by zero.

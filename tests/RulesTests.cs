@@ -25,6 +25,13 @@ public class RulesTests
 
         Play.Call(player, "EndSlider", 0, 0.8f);
         Assert.Equal(0.9f, (float)Play.Field(player, "_error"), 4);
+
+        // A controller without a character aims a board shot at the board's own point.
+        var noCharacter = new GameObject("NoCharacter").AddComponent<PlayerController>();
+        Play.Call(noCharacter, "Start");
+        Play.Call(noCharacter, "ChangePosition", 0, new Vector3(-3, 0, 0), 0.5f, 0.52f);
+        Play.Call(noCharacter, "EndSlider", 0, 0.56f);
+        Assert.Equal(Play.Element("BackboardTarget").transform.position, Play.Field(noCharacter, "_targetPosition"));
     }
 
     [Fact]

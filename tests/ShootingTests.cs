@@ -19,7 +19,9 @@ public class ShootingTests
         var spot = Play.Element("Character0").transform.position;
         Assert.InRange(DistanceToBasket(spot), 3f, 6f);
         Assert.True(spot.x < 0);
-        Assert.InRange(Play.Value("PerfectMark"), 0.5f, 0.8f);
+        // From the range's 0.2 at the basket to its 0.8 at the farthest spot.
+        var basket = new Vector3(0, 3.05f, 0);
+        Assert.Equal(0.2f + 0.6f * Vector3.Distance(basket, spot) / Vector3.Distance(basket, new Vector3(6, 0, 0)), Play.Value("PerfectMark"), 3);
         Assert.True(Play.Value("BackboardMark") > Play.Value("PerfectMark"));
         Assert.Equal("45", Play.Text("Time"));
         game.Wait(2);
@@ -36,6 +38,12 @@ public class ShootingTests
         Assert.Equal(0.3f, Play.Value("Swipe"), 3);
         Assert.True(Play.Shown("Ball0"));
         Assert.True(Play.Element("Ball0").GetComponent<Rigidbody>().velocity.magnitude > 1);
+
+        // A target on the side of smaller x is flown to, not mirrored away from.
+        var ball = Play.Element("Ball0").GetComponent<Rigidbody>();
+        ball.velocity = Vector3.zero;
+        ball.GetComponent<Ball>().AddForceToBall(Play.Element("Character0").transform.position + new Vector3(-2, 0, 1));
+        Assert.True(ball.velocity.x < 0 && ball.velocity.z > 0);
     }
 
     [Fact]

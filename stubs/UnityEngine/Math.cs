@@ -75,6 +75,13 @@ namespace UnityEngine
             return denominator < 1e-15f ? 0 : Mathf.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1, 1)) * Mathf.Rad2Deg;
         }
 
+        /// <summary>Angle in degrees, negative when the turn from one to the other runs anticlockwise about the axis.</summary>
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
+        {
+            var cross = new Vector3(from.y * to.z - from.z * to.y, from.z * to.x - from.x * to.z, from.x * to.y - from.y * to.x);
+            return Dot(cross, axis) < 0 ? -Angle(from, to) : Angle(from, to);
+        }
+
         public override bool Equals(object other) => other is Vector3 v && this == v;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
