@@ -78,9 +78,11 @@ namespace UnityEngine
         /// <summary>Angle in degrees, negative when the turn from one to the other runs anticlockwise about the axis.</summary>
         public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
         {
-            var cross = new Vector3(from.y * to.z - from.z * to.y, from.z * to.x - from.x * to.z, from.x * to.y - from.y * to.x);
-            return Dot(cross, axis) < 0 ? -Angle(from, to) : Angle(from, to);
+            return Dot(Cross(from, to), axis) < 0 ? -Angle(from, to) : Angle(from, to);
         }
+
+        public static Vector3 Cross(Vector3 a, Vector3 b) =>
+            new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
         public override bool Equals(object other) => other is Vector3 v && this == v;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
@@ -119,12 +121,9 @@ namespace UnityEngine
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             var u = new Vector3(q.x, q.y, q.z);
-            var t = Cross(u, v) * 2;
-            return v + t * q.w + Cross(u, t);
+            var t = Vector3.Cross(u, v) * 2;
+            return v + t * q.w + Vector3.Cross(u, t);
         }
-
-        private static Vector3 Cross(Vector3 a, Vector3 b) =>
-            new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
 
     public static class Mathf
