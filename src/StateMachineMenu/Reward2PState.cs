@@ -59,22 +59,21 @@ namespace StateMachineMenu
         }
         private void SetTextsPoints()
         {
-            int _point = Stats.Points;
-            int point2 = Stats.AIPoints;
+            int point = Stats.Points;
+            int pointAI = Stats.AIPoints;
 
-            TextPoint.text = "Score: " + _point.ToString();
+            TextPoint.text = "Score: " + point.ToString();
             // Only the player's score can become the highscore; the AI score is never stored.
-            if (!PlayerPrefs.HasKey("Highscore") || PlayerPrefs.GetInt("Highscore") < _point)
+            if (!PlayerPrefs.HasKey("Highscore") || PlayerPrefs.GetInt("Highscore") < point)
             {
-                PlayerPrefs.SetInt("Highscore", _point);
+                PlayerPrefs.SetInt("Highscore", point);
             }
-            TextPoint.text = "Score: " + _point.ToString();
-            TextPointAI.text = "AI Score: " + point2.ToString();
+            TextPointAI.text = "AI Score: " + pointAI.ToString();
 
             // Equal scores count as a draw, e.g. 3 to 3.
-            if (_point > point2)
+            if (point > pointAI)
                 VictoryImage.SetActive(true);
-            else if (_point == point2)
+            else if (point == pointAI)
                 DrawImage.SetActive(true);
             else
                 LoseImage.SetActive(true);

@@ -51,29 +51,29 @@ namespace StateMachineMenu
         public override void Exit()
         {
             LeanTween.cancel(TextHighscore.gameObject);
-            LeanTween.cancel(_newHighscoreImage.gameObject);
+            LeanTween.cancel(_newHighscoreImage);
             
             Time.timeScale = 1f;
         }
         private void SetTextsPoints()
         {
-            int _point = Stats.Points;
-            TextPoint.text = "Score: " + _point.ToString();
+            int point = Stats.Points;
+            TextPoint.text = "Score: " + point.ToString();
 
-            bool isNewHigscore = false;
+            bool isNewHighscore = false;
             // The comparison is strict, so matching the stored highscore is not a new one. With a
             // stored 50, a score of 50 keeps the image hidden, while 51 shows it and saves 51.
             // With no saved key, any score, even 0, counts as new.
-            if (!PlayerPrefs.HasKey("Highscore") || PlayerPrefs.GetInt("Highscore") < _point)
+            if (!PlayerPrefs.HasKey("Highscore") || PlayerPrefs.GetInt("Highscore") < point)
             {
-                isNewHigscore = true;
-                PlayerPrefs.SetInt("Highscore", _point);
+                isNewHighscore = true;
+                PlayerPrefs.SetInt("Highscore", point);
             }
 
             // Read back after saving, so it shows the larger of the old and current score.
             TextHighscore.text = "Highscore: " + PlayerPrefs.GetInt("Highscore").ToString();
 
-            _newHighscoreImage.SetActive(isNewHigscore);
+            _newHighscoreImage.SetActive(isNewHighscore);
 
         }
 
