@@ -76,7 +76,7 @@ public class AI_Swipe : MonoBehaviour
         if (_idPlayer == idPlayer)
         {
             // Any nonzero backboard count makes the following shots aim for the backboard.
-            _isBackboardShot = backboardPoints == 0 ? false : true;
+            _isBackboardShot = backboardPoints != 0;
         }
     }
 }

@@ -12,7 +12,7 @@ public class SpecialEffectsHandler : MonoBehaviour
     {
         // Assumes each ball's first child is its fireball effect and that no two balls share an
         // IDPlayer, or ToDictionary throws.
-        _effectFireballs = Resources.FindObjectsOfTypeAll<Ball>().Select(x => x.GetComponent<Ball>()).ToDictionary(x => x.IDPlayer, x => x.transform.GetChild(0).gameObject);
+        _effectFireballs = Resources.FindObjectsOfTypeAll<Ball>().ToDictionary(x => x.IDPlayer, x => x.transform.GetChild(0).gameObject);
 
         foreach (var pair in _effectFireballs)
         {

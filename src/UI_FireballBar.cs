@@ -41,6 +41,6 @@ public class UI_FireballBar : MonoBehaviour
     private void Update()
     {
         if(_isBarActive)
-            FireballSlider.value -= ((Time.deltaTime * 1)/_durationFireballBarInSeconds);
+            FireballSlider.value -= Time.deltaTime / _durationFireballBarInSeconds;
     }
 }

@@ -23,10 +23,10 @@ namespace StateMachineMenu
             // Music is stored inverted: 0 means on and 1 means off. With no saved key, the toggle
             // keeps its scene value.
             if (PlayerPrefs.HasKey("Music"))
-                musicToggle.isOn = PlayerPrefs.GetInt("Music") == 0 ? true : false;
+                musicToggle.isOn = PlayerPrefs.GetInt("Music") == 0;
             // Sound uses the opposite encoding to Music: 1 means on and 0 means off.
             if (PlayerPrefs.HasKey("Sound"))
-                soundToggle.isOn = PlayerPrefs.GetInt("Sound") == 0 ? false : true;
+                soundToggle.isOn = PlayerPrefs.GetInt("Sound") != 0;
             
             LeanTweenUtility.OpenUI(optionMenu);
 
