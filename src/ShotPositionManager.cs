@@ -81,9 +81,9 @@ public class ShotPositionManager : MonoBehaviour
 
     private Vector3 GetPositionAtRadiusDistanceFromBasketTarget(float radius, float eulerAngle)
     {
-        float angleInRadiant = eulerAngle * Mathf.Deg2Rad;
-        float x = Mathf.Cos(angleInRadiant);
-        float z = Mathf.Sin(angleInRadiant);
+        float angleInRadian = eulerAngle * Mathf.Deg2Rad;
+        float x = Mathf.Cos(angleInRadian);
+        float z = Mathf.Sin(angleInRadian);
         Vector3 basketTarget = _gameParametersInstance.GetBasketTargetPosition();
         // Spots lie on the ground plane under the basket, whatever the basket's height.
         basketTarget.y = 0;
