@@ -57,7 +57,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         /// <summary>Give typeof(RectTransform) among the types for a UI object.</summary>
         public GameObject(string name, params Type[] componentTypes)
